@@ -133,28 +133,28 @@ public class AudioManager : MonoBehaviour
     {
         // Stored settings go straight to Mixer.SetFloat, so they must be in the mixer's parameter
         // units. SetFloat returns false if "Master", "Music" or "SFX" is not exposed.
-        ChangeMasterVolume(GlobalManager.GM.CurrentSettings.MasterVolume);
-        ChangeMusicVolume(GlobalManager.GM.CurrentSettings.MusicVolume);
-        ChangeSFXVolume(GlobalManager.GM.CurrentSettings.SFXVolume);
+        ChangeMasterVolume(GlobalGameManager.GGM.CurrentSettings.MasterVolume);
+        ChangeMusicVolume(GlobalGameManager.GGM.CurrentSettings.MusicVolume);
+        ChangeSFXVolume(GlobalGameManager.GGM.CurrentSettings.SFXVolume);
     }
     public void ChangeMasterVolume(float value)
     {
         // The setting is saved even when no mixer is assigned.
-        GlobalManager.GM.CurrentSettings.MasterVolume = value;
+        GlobalGameManager.GGM.CurrentSettings.MasterVolume = value;
         if (Mixer)
             Mixer.SetFloat("Master", value);
     }
 
     public void ChangeMusicVolume(float value)
     {
-        GlobalManager.GM.CurrentSettings.MusicVolume = value;
+        GlobalGameManager.GGM.CurrentSettings.MusicVolume = value;
         if (Mixer)
             Mixer.SetFloat("Music", value);
     }
 
     public void ChangeSFXVolume(float value)
     {
-        GlobalManager.GM.CurrentSettings.SFXVolume = value;
+        GlobalGameManager.GGM.CurrentSettings.SFXVolume = value;
         if (Mixer)
             Mixer.SetFloat("SFX", value);
     }

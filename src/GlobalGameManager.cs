@@ -11,6 +11,8 @@ public class GlobalGameManager : MonoBehaviour
 {
     public static GlobalGameManager GGM;
     [SerializeField] List<int> score = new List<int>();
+    //the sound settings the AudioManager reads and writes
+    public GameSettings CurrentSettings = new GameSettings();
     private void Awake() {
         if (GGM == null) {
             GGM = this;

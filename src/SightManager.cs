@@ -53,7 +53,7 @@ public static class SightManager
         {
             foreach(SightInfo info in InfoToCheck)
             {
-                info.ObjInSight = SearchAll<GameObject>(info.pos, 20, info.parent.SightLayer);
+                info.ObjInSight = SearchAll<Transform>(info.pos, 20, info.parent.SightLayer).ConvertAll(t => t.gameObject);
                 Thread.Sleep(100);
             }
             InfoToCheck.Clear();
