@@ -41,10 +41,6 @@ namespace UnityEngine
             startTime = Time.time;
         }
 
-        public void Stop()
-        {
-            playing = false;
-        }
 
         // True from Play() until clip.length / |pitch| seconds of Time.time have passed; always
         // while looping (or at pitch 0); never without a clip.

@@ -16,7 +16,7 @@ namespace Rewired
                 Player p;
                 if (!byId.TryGetValue(playerId, out p))
                 {
-                    p = new Player(playerId);
+                    p = new Player();
                     byId[playerId] = p;
                 }
                 return p;
@@ -38,10 +38,6 @@ namespace Rewired
         readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         readonly Dictionary<string, int> downFrame = new Dictionary<string, int>();
         readonly Dictionary<string, int> upFrame = new Dictionary<string, int>();
-
-        public Player(int id) => this.id = id;
-
-        public int id { get; private set; }
 
         // The value the host set (held until changed); 0 for an unknown name.
         public float GetAxis(string actionName)
