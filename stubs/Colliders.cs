@@ -12,8 +12,6 @@ public struct Bounds
         extents = size * 0.5f;
     }
 
-    public Vector3 size => extents * 2f;
-
     public Vector3 min => center - extents;
 
     public Vector3 max => center + extents;

@@ -32,11 +32,4 @@ public abstract class World : IDisposable
             EngineHost.Step();
         }
     }
-
-    protected static T Add<T>(string name, Vector3 position) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = position;
-        return go.AddComponent<T>();
-    }
 }
