@@ -9,16 +9,19 @@ public static class SightManager
 {
     public static List<SightInfo> AllSightInfo;
     static List<SightInfo> InfoToCheck;
+    // The engine's physics may only be called on the main thread, so the scans are sent there.
+    static SynchronizationContext MainThread;
 
 
     /// <summary>
-    /// The first registration creates the lists and the single background thread shared by all
-    /// bodies. pos is captured only here.
+    /// The first registration, made on the main thread, creates the lists and the single
+    /// background thread shared by all bodies. pos is captured only here.
     /// </summary>
     public static SightInfo Register(AIBody enemy)
     {
         if(AllSightInfo == null)
         {
+            MainThread = SynchronizationContext.Current;
             InfoToCheck = new List<SightInfo>();
             AllSightInfo = new List<SightInfo>();
             Thread thread = new Thread(Update);
@@ -39,24 +42,33 @@ public static class SightManager
     /// </summary>
     public static void AskForUpdate(SightInfo info)
     {
-        if (AllSightInfo.Contains(info) && !InfoToCheck.Contains(info))
+        lock (InfoToCheck)
         {
-            InfoToCheck.Add(info);
+            if (AllSightInfo.Contains(info) && !InfoToCheck.Contains(info))
+            {
+                InfoToCheck.Add(info);
+            }
         }
     }
 
     public static void Update()
     {
-        // Each pass scans queued entries with a fixed radius of 20, sleeps 100 ms after each entry
-        // and after the pass, then empties the queue.
+        // Each pass takes the queued entries and empties the queue, scans them on the main thread
+        // with a fixed radius of 20, and sleeps 100 ms after each entry and after the pass. An entry
+        // asked for during a pass waits for the next one.
         while (Thread.CurrentThread.IsAlive)
         {
-            foreach(SightInfo info in InfoToCheck)
+            List<SightInfo> toCheck;
+            lock (InfoToCheck)
             {
-                info.ObjInSight = SearchAll<Transform>(info.pos, 20, info.parent.SightLayer).ConvertAll(t => t.gameObject);
+                toCheck = new List<SightInfo>(InfoToCheck);
+                InfoToCheck.Clear();
+            }
+            foreach(SightInfo info in toCheck)
+            {
+                MainThread.Send(_ => info.ObjInSight = SearchAll<Transform>(info.pos, 20, info.parent.SightLayer).ConvertAll(t => t.gameObject), null);
                 Thread.Sleep(100);
             }
-            InfoToCheck.Clear();
             
             Thread.Sleep(100);
         }

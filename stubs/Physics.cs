@@ -57,9 +57,7 @@ public class Collision
 public static class Physics
 {
     static readonly Vector3 defaultGravity = new Vector3(0f, -9.81f, 0f);
-    // Queries may come from another thread (SightManager): they read an array that is replaced,
-    // never changed, under this lock.
-    static readonly object gate = new();
+    // The engine's physics is the main thread's alone: another thread's query throws.
     static Collider[] snapshot = [];
     static readonly HashSet<long> ignored = new();
     static readonly ContactTracker contacts = new();
@@ -68,18 +66,12 @@ public static class Physics
 
     internal static void Register(Collider c, bool add)
     {
-        lock (gate)
-        {
-            snapshot = add ? [.. snapshot, c] : Array.FindAll(snapshot, x => !ReferenceEquals(x, c));
-        }
+        snapshot = add ? [.. snapshot, c] : Array.FindAll(snapshot, x => !ReferenceEquals(x, c));
     }
 
     internal static void Reset()
     {
-        lock (gate)
-        {
-            snapshot = [];
-        }
+        snapshot = [];
         ignored.Clear();
         contacts.Clear();
         gravity = defaultGravity;
@@ -87,10 +79,8 @@ public static class Physics
 
     static Collider[] Snapshot()
     {
-        lock (gate)
-        {
-            return snapshot;
-        }
+        MainThread.Check("Physics");
+        return snapshot;
     }
 
     static bool Usable(Collider c, int mask, QueryTriggerInteraction query) =>

@@ -86,6 +86,7 @@ internal static class World
 
     internal static void Step()
     {
+        MainThread.Enter();
         Time.frames++;
         foreach (Component c in components.ToArray())
         {
@@ -100,6 +101,7 @@ internal static class World
         Physics2DStep.Step();
         Physics.Step();
         Phase("Update");
+        MainThread.Run();
         RunCoroutines(co => co.Ready);
         Phase("LateUpdate");
         RunCoroutines(co => co.AtEndOfFrame);
@@ -198,6 +200,7 @@ internal static class World
     // Destroys what is not kept, builds the scene, then runs the deferred Awakes in creation order.
     internal static void Load(int index)
     {
+        MainThread.Enter();
         if (index < 0 || index >= scenes.Count)
         {
             throw new ArgumentException("No scene with build index " + index + ".");
@@ -235,6 +238,7 @@ internal static class World
     // Empties everything with no messages; whatever is still referenced compares null.
     internal static void Reset()
     {
+        MainThread.Enter();
         objects.ForEach(go => go.destroyed = true);
         components.ForEach(c => c.destroyed = true);
         objects.Clear();

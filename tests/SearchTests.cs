@@ -51,17 +51,24 @@ public class SearchTests : World
         Assert.Null(found);
     }
 
+    // The scans run on the main thread while it steps frames; one asked for during a pass comes in the next.
     [Fact]
     public void SightManagerScansARegisteredBody()
     {
         AIBody seeker = Seeker();
+        seeker.enabled = false;
         FireSource near = Target("near", new Vector3(3, 0, 0));
         SightManager.SightInfo info = SightManager.Register(seeker);
+        SightManager.SightInfo later = SightManager.Register(seeker);
         SightManager.AskForUpdate(info);
-        for (int i = 0; i < 50 && info.ObjInSight == null; i++)
+        Thread.Sleep(300);
+        SightManager.AskForUpdate(later);
+        for (int i = 0; i < 100 && later.ObjInSight == null; i++)
         {
-            Thread.Sleep(100);
+            Frames(1);
+            Thread.Sleep(50);
         }
         Assert.Contains(near.gameObject, info.ObjInSight);
+        Assert.Contains(near.gameObject, later.ObjInSight);
     }
 }
