@@ -44,6 +44,7 @@ public class Behavior
     {
         TimeInBehavior = 0;
         isAlive = false;
+        TimeLastEnded = Time.time;
     }
 
     public virtual void MyFixedUpdate()

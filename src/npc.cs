@@ -113,16 +113,20 @@ public class npc : AIBody {
 
     public void onPlayerExit(GameObject player)
     {
-        // FollowTarget is cleared for any exiting object, before the player check. A running
-        // Launch is left alone.
+        // FollowTarget is cleared for any exiting object, before the player check; a player still
+        // near is followed instead. A running Launch is left alone.
         FollowTarget = null;
         TopDownCharControl plr = player.GetComponent<TopDownCharControl>();
         if (plr && PlayersNear.Contains(plr))
         {
             PlayersNear.Remove(plr);
+            if (PlayersNear.Count > 0)
+            {
+                FollowTarget = PlayersNear[0].transform;
+            }
             if(CurrentBehavior != LaunchState)
             {
-                this.ChangeBehavior(WanderState);
+                this.ChangeBehavior(PlayersNear.Count > 0 ? FollowState : WanderState);
             }
 
         }

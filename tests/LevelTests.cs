@@ -81,7 +81,14 @@ public class LevelTests : SceneWorld
         TopDownCharControl player = Named<TopDownCharControl>("Player 0");
         Assert.IsType<FollowPlayer>(follower.CurrentBehavior);
         Assert.Equal(player.transform, follower.FollowTarget);
+        TopDownCharControl second = Named<TopDownCharControl>("Player 1");
+        second.transform.position = follower.transform.position + new Vector3(1, 0, 0);
+        Frames(1);
         player.transform.position = new Vector3(-3, -20, 0);
+        Frames(1);
+        Assert.IsType<FollowPlayer>(follower.CurrentBehavior);
+        Assert.Equal(second.transform, follower.FollowTarget);
+        second.transform.position = new Vector3(3, -20, 0);
         Frames(1);
         Assert.IsType<Wander>(follower.CurrentBehavior);
 
@@ -102,6 +109,10 @@ public class LevelTests : SceneWorld
         Assert.True(follower.transform.position.x < x - 50);
         EngineHost.Run(0.4f);
         Assert.IsType<Wander>(follower.CurrentBehavior);
+        follower.LaunchState.StateCoolDown = 5;
+        Assert.False(follower.ChangeBehavior(follower.LaunchState));
+        EngineHost.Run(5);
+        Assert.True(follower.ChangeBehavior(follower.LaunchState));
     }
 
     [Fact]
