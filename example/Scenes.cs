@@ -24,6 +24,7 @@ public static class Scenes
         }).GetComponent<SelectArrow>();
         SplitCameraPrefab = EngineHost.Prefab("Split Camera", root =>
         {
+            root.transform.localPosition = new Vector3(0, 0, -10);
             root.AddComponent<Camera>().orthographicSize = 10;
             root.AddComponent<SplitCamControl>();
         }).GetComponent<SplitCamControl>();

@@ -39,10 +39,11 @@ public class SplitCamControl : MonoBehaviour
 
     //method for damping motion
     private void updateCameraPosition() {
-        // Moves 10% of the remaining distance each fixed step, which gives the damped follow.
-        Vector3 newPos = Vector3.Lerp(transform.localPosition, target.position, .1f);
+        // Moves 10% of the remaining distance each fixed step, which gives the damped follow. It
+        // keeps its own z, so the sprites stay in front of it.
+        Vector3 newPos = Vector3.Lerp(transform.position, new Vector3(target.position.x, target.position.y, transform.position.z), .1f);
 
-        transform.localPosition = newPos;
+        transform.position = newPos;
     }
 
     //damping only happens if the camera is enabled

@@ -74,8 +74,12 @@ public class cameraControlller : MonoBehaviour
             }
          
         }
-        finPos /= players.Count;
-        myCam.transform.localPosition = finPos;
+        // With no player registered yet, the view stays where it is.
+        if (players.Count > 0)
+        {
+            finPos /= players.Count;
+            myCam.transform.localPosition = finPos;
+        }
 
 
         //check if it should splitscreen

@@ -44,6 +44,14 @@ public class LevelTests : SceneWorld
     [Fact]
     public void TheSharedViewFollowsThePlayersAndSplitsNearAnEdge()
     {
+        GameObject rig = new GameObject("Lone Rig");
+        GameObject view = new GameObject("View");
+        view.transform.parent = rig.transform;
+        view.AddComponent<Camera>();
+        rig.AddComponent<cameraControlller>();
+        Frames(1);
+        Assert.Equal(Vector3.zero, view.transform.position);
+
         ToLevel();
         Transform left = Named<TopDownCharControl>("Player 0").transform, right = Named<TopDownCharControl>("Player 1").transform;
         Frames(1);
@@ -54,6 +62,7 @@ public class LevelTests : SceneWorld
         right.position = new Vector3(20, 0, 0);
         Frames(2);
         Assert.True(Split());
+        Assert.All(Object.FindObjectsOfType<SplitCamControl>(), s => Assert.Equal(-10, s.transform.position.z));
         left.position = new Vector3(-16.4f, 0, 0);
         right.position = new Vector3(16.4f, 0, 0);
         Frames(2);
