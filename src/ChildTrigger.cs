@@ -108,11 +108,12 @@ public class ChildTrigger : MonoBehaviour
         BoxCollider box = gameObject.GetComponent<BoxCollider>();
         SphereCollider sphere = gameObject.GetComponent<SphereCollider>();
         // A box collider takes precedence over a sphere. The test uses world position plus the
-        // local center with half the local size, and the box check uses no rotation.
+        // local center with half the local size, and the box check uses no rotation. This object's
+        // own colliders don't count.
         if (box) {
-            return Physics.CheckBox(transform.position + box.center, box.size / 2);
+            return System.Array.Exists(Physics.OverlapBox(transform.position + box.center, box.size / 2), c => c.gameObject != gameObject);
         } else if (sphere) {
-            return Physics.CheckSphere(transform.position + sphere.center, sphere.radius);
+            return System.Array.Exists(Physics.OverlapSphere(transform.position + sphere.center, sphere.radius), c => c.gameObject != gameObject);
         }
         return false;
     }

@@ -33,10 +33,12 @@ public class TriggerTests : World
         GameObject visitor = Box("visitor", new Vector3(20, 0, 0));
         Frames(1);
         Assert.False(relay.HasObjectWithin());
+        Assert.False(relay.ForceCheckHasObjectsWithin());
 
         visitor.transform.position = new Vector3(5, 0, 0);
         Frames(1);
         Assert.True(relay.HasObjectWithin());
+        Assert.True(relay.ForceCheckHasObjectsWithin());
         Assert.Equal(new[] { visitor.GetComponent<Collider>() }, entered);
 
         visitor.transform.position = new Vector3(20, 0, 0);
