@@ -508,11 +508,9 @@ public class Force : WIType
                 SetNetAcceleration(gravityControl, Physics.gravity);
             }
         }
-        else
+        else if (AddGravity)
         {
-            // When the ray misses, this still runs without an AddGravity check. If no gravity push
-            // was made, gravityControl stays 0 and the call targets whichever push sits at index
-            // 0.
+            // When the ray misses, the gravity push falls again.
             SetNetAcceleration(gravityControl, Physics.gravity);
         }
     }

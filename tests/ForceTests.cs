@@ -43,6 +43,18 @@ public class ForceTests : World
     }
 
     [Fact]
+    public void ATriggerWhoseRayMissesGivesNoGravityToABodyWithout()
+    {
+        Force force = Body(Vector3.zero, 0);
+        force.AddForce(new Vector3(1, 0, 0));
+        GameObject zone = new GameObject("zone");
+        zone.AddComponent<BoxCollider>().isTrigger = true;
+        zone.GetComponent<BoxCollider>().size = new Vector3(3, 3, 3);
+        Frames(3);
+        Assert.Equal(0, force.GetComponent<Rigidbody2D>().velocity.y);
+    }
+
+    [Fact]
     public void ContactDropsThePushIntoTheSurface()
     {
         Force force = Body(Vector3.zero, 0);
