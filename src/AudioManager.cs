@@ -24,6 +24,7 @@ public class AudioManager : MonoBehaviour
     public List<AudioChannels> groups;
 
     AudioSource CurrentSource; //the current background music source that is playing    
+    AudioSource nextSource; //the track fading in, kept so a reset can remove it mid-fade
     bool PlayingMusic; //makes sure the music routine is only started once on start
     public List<AudioClip> BackGroundMusic; //These are the background music tracks that can play in loop (basically this c# plays background
     // music in a loop
@@ -84,7 +85,7 @@ public class AudioManager : MonoBehaviour
 
             // This source is created with DestroyAfterDuration set and no loop, so each track
             // object is removed once it finishes.
-            AudioSource nextSource = AudioDropper.PlaySound(BackGroundMusic, transform, "Music"); //play the music before it's fades out to not hear silece when fadding
+            nextSource = AudioDropper.PlaySound(BackGroundMusic, transform, "Music"); //play the music before it's fades out to not hear silece when fadding
 
             if (CurrentSource != null)
             {
@@ -102,7 +103,7 @@ public class AudioManager : MonoBehaviour
                 {
                     // With a 1 s fade and fadingTime 0.25, the old track is at 75% of its start
                     // volume and the new one at 25% of its target. The loop can end before the
-                    // ratio reaches 1.
+                    // ratio reaches 1, so the final volumes are set after it.
                     timeAlpha = fadingTime / BGfadeOutAndInTime;
                     CurrentSource.volume = Mathf.Lerp(startVolume, 0, timeAlpha);
                     nextSource.volume = Mathf.Lerp(0, TargetVolume, timeAlpha);
@@ -111,6 +112,9 @@ public class AudioManager : MonoBehaviour
                     // increment time with delta since last frame
                     fadingTime += Time.deltaTime;
                 }
+                if (CurrentSource != null)
+                    CurrentSource.volume = 0;
+                nextSource.volume = TargetVolume;
             }
 
            // The new source becomes the one the next wait is measured against.
@@ -165,9 +169,12 @@ public class AudioManager : MonoBehaviour
 
         if (CurrentSource != null)
         {
-            // The running routine is stopped and the old track is removed at once, with no fade.
+            // The running routine is stopped and the old track, and any track fading in, are
+            // removed at once, with no fade.
             StopCoroutine(CurRoutine);
             Destroy(CurrentSource.gameObject);
+            if (nextSource != null)
+                Destroy(nextSource.gameObject);
         }
 
         SyncVolumeWithGM();
