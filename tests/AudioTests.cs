@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 13: music, volumes and one-shot sounds.
+// Music, volumes and one-shot sounds.
 public class AudioTests : SceneWorld
 {
     static AudioSource[] Music()

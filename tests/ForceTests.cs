@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 12: the force system that moves every body.
+// The force system that moves every body.
 public class ForceTests : World
 {
     static Force Body(Vector3 position, float gravityScale)

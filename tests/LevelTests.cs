@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 to 9 and 11: the players, the camera, the crowd, favor, the round's end and death.
+// The players, the camera, the crowd, favor, the round's end and death.
 public class LevelTests : SceneWorld
 {
     static bool Split()

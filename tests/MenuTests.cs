@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 5: the intro, the menu and the way into a match.
+// The intro, the menu and the way into a match.
 public class MenuTests : SceneWorld
 {
     static ClothesController Character(int player)

@@ -3,7 +3,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Job 16: what a body finds around it.
+// What a body finds around it.
 public class SearchTests : World
 {
     static AIBody Seeker()

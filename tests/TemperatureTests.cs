@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 10: temperature and fire.
+// Temperature and fire.
 public class TemperatureTests : World
 {
     // A body as the level places one: the world interaction brings its force and temperature.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 and 15: the trigger relay and the collision insurance.
+// The trigger relay and the collision insurance.
 public class TriggerTests : World
 {
     static GameObject Box(string name, Vector3 position, Transform parent = null)
