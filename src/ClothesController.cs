@@ -76,7 +76,7 @@ public class ClothesController : MonoBehaviour
         Sprite hat = CharacterCreaterManager.CCM.getHat(this.HatNumber);
 
         // The face and hat offsets depend on the body, so this must follow any body change.
-        var foo = CharacterCreaterManager.CCM.getFHPData(this.BodyNumber);
+        var positions = CharacterCreaterManager.CCM.getFHPData(this.BodyNumber);
 
         this.body.sprite = body;
         this.legs.sprite = leg;
@@ -86,8 +86,8 @@ public class ClothesController : MonoBehaviour
         //need to also move the face and hats the right amounts, because i was dumb
         //and the animation guide created a pivot point in the middle of the character
         //(dumb)
-        this.face.transform.localPosition = new Vector3(foo.faceX, foo.faceY, 0);
-        this.hat.transform.localPosition = new Vector3(foo.HatX, foo.HatY, 0);
+        this.face.transform.localPosition = new Vector3(positions.faceX, positions.faceY, 0);
+        this.hat.transform.localPosition = new Vector3(positions.HatX, positions.HatY, 0);
 
         //change the animation state
         Animator anim = this.legs.GetComponent<Animator>();

@@ -30,10 +30,10 @@ public class GlobalGameManager : MonoBehaviour
     //Correctly loads up the main menu
     public void MoveToMainMenu() {
         // Coming from the intro, each of the two players gets a random outfit.
-        List<CharacterData> temp = new List<CharacterData>();
-        temp.Add(CharacterCreaterManager.CCM.getRandomData());
-        temp.Add(CharacterCreaterManager.CCM.getRandomData());
-        StartCoroutine(LoadMainMenu(temp));
+        List<CharacterData> outfits = new List<CharacterData>();
+        outfits.Add(CharacterCreaterManager.CCM.getRandomData());
+        outfits.Add(CharacterCreaterManager.CCM.getRandomData());
+        StartCoroutine(LoadMainMenu(outfits));
     }
 
     //loads the score when needed

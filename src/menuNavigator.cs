@@ -70,16 +70,16 @@ public class menuNavigator : MonoBehaviour
 
     //based upon the direction and the player number changes the current index
     private void changeIndex(int playerNum, bool goingUp) {
-        int foo = CurrentIndex[playerNum];
+        int index = CurrentIndex[playerNum];
         if (goingUp) {
             // Wraps at both ends, like the outfit numbers.
-            if (foo + 1 >= buttons[playerNum].Count) {
+            if (index + 1 >= buttons[playerNum].Count) {
                 CurrentIndex[playerNum] = 0;
             } else {
                 CurrentIndex[playerNum]++;
             }
         } else {
-            if (foo - 1 < 0) {
+            if (index - 1 < 0) {
                 CurrentIndex[playerNum] = buttons[playerNum].Count - 1;
             } else {
                 CurrentIndex[playerNum]--;
@@ -95,11 +95,11 @@ public class menuNavigator : MonoBehaviour
     void Update()
     {
         for(int i = 0; i < players.Count; i++) {
-            Rewired.Player foo = players[i];
-            float horizontal = foo.GetAxis("Horizontal");
-            float vertical = foo.GetAxis("Vertical");
+            Rewired.Player player = players[i];
+            float horizontal = player.GetAxis("Horizontal");
+            float vertical = player.GetAxis("Vertical");
             // Fires on release, once per press.
-            bool push = foo.GetButtonUp("Push");
+            bool push = player.GetButtonUp("Push");
 
             float yAxis = prevAxis[i].y;
             float xAxis = prevAxis[i].x;
