@@ -246,9 +246,9 @@ public class Temperature : WIType
   {
    // Each call closes 5% of the gap. Example: at 80 next to 1000, the gap is 920, so the
    // temperature rises by 46 to 126 and the object ignites. The step is per call, not per second.
-   float start = otherTemp - CurrentTemperature;
-   float final = 0.05f;
-   CurrentTemperature += start * final;
+   float gap = otherTemp - CurrentTemperature;
+   float rate = 0.05f;
+   CurrentTemperature += gap * rate;
    CheckTemperature();
   }
  }
