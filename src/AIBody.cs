@@ -150,10 +150,9 @@ public class AIBody : WorldInteraction
 
     public virtual void MoveMeToward(Vector3 Target)
     {
-        Vector3 direction = Vector3.zero;
         // Only the direction matters here; speed comes from MoveSpeed. If the target is at the
         // body's position, the normalized vector is zero and nothing moves.
-        direction = (Target - transform.position).normalized;
+        Vector3 direction = (Target - transform.position).normalized;
         MoveMe(direction);
     }
 

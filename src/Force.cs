@@ -409,7 +409,6 @@ public class Force : WIType
                 it.Update();
             }
         }
-        int count = 0;
         foreach (var it in NetForces)
         {
             if (!it.IsExceedingForce)
@@ -422,8 +421,6 @@ public class Force : WIType
                 netForce = AddClampedForce(netForce, it);
                 it.Update();
             }
-
-            ++count;
         }
 
         return netForce;

@@ -148,7 +148,7 @@ public class Temperature : WIType
    if (BurnEffect) GameObject.Destroy(BurnEffect);
    if (BurnEffectPrefab)
    {
-    BurnEffect = (GameObject.Instantiate(BurnEffectPrefab, (EffectParent) ? EffectParent : this.transform) as GameObject);
+    BurnEffect = GameObject.Instantiate(BurnEffectPrefab, (EffectParent) ? EffectParent : this.transform);
 
     if (myWordInteration)
     {

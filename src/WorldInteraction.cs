@@ -63,8 +63,7 @@ public class WorldInteraction : HealthSystem
   Object prefab = Resources.Load(filePath, typeof(GameObject));
   if (!prefab) return null;
   // The instance is created unparented, so callers must place it.
-  GameObject obj = (GameObject.Instantiate(prefab) as GameObject);
-  return obj;
+  return GameObject.Instantiate(prefab) as GameObject;
  }
 
  /// <summary>
