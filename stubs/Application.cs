@@ -12,7 +12,7 @@ public static class Time
     // Counted from the frames, so it stays a whole number of 0.02 s steps.
     public static float time => (float)(frames * 0.02);
 
-    public static float deltaTime => 0.02f;
+    public static float deltaTime => fixedDeltaTime;
 
     public static float fixedDeltaTime => 0.02f;
 
