@@ -24,24 +24,24 @@ public class Chat : Behavior
         // Each step, every neighbor with a Favor is nudged toward this npc's side by |favor|/100.
         // For example, ours at 60 calls AddFavor(0.6), which adds 3 after Favor's ×5.
         bool similar = false;
-        foreach (npc npcy in myParent.otherNPCs)
+        foreach (npc neighbor in myParent.otherNPCs)
         {
             //compare favor
-            if(npcy == null)
+            if(neighbor == null)
             {
                 continue;
             }
-            if(npcy.PlayerFavor == null)
+            if(neighbor.PlayerFavor == null)
             {
                 continue;
             }
             // A neighbor within ±10 of our favor counts as similar; any similar one ends the chat
             // after this step's nudges.
-            if(npcy.PlayerFavor.Amount <= myParent.PlayerFavor.Amount +10 && npcy.PlayerFavor.Amount >= myParent.PlayerFavor.Amount - 10)
+            if(neighbor.PlayerFavor.Amount <= myParent.PlayerFavor.Amount +10 && neighbor.PlayerFavor.Amount >= myParent.PlayerFavor.Amount - 10)
             {
                 similar = true;
             }
-            npcy.PlayerFavor.AddFavor((myParent.PlayerFavor.Amount > 0 ? 1 : -1) * ((Mathf.Abs(myParent.PlayerFavor.Amount) / 100)));
+            neighbor.PlayerFavor.AddFavor((myParent.PlayerFavor.Amount > 0 ? 1 : -1) * ((Mathf.Abs(myParent.PlayerFavor.Amount) / 100)));
         }
 
         if (similar)
